@@ -183,7 +183,7 @@ namespace UnityEngine
         public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 
         // Unity's order: about z first, then x, then y.
-        public static Quaternion Euler(Vector3 degrees)
+        internal static Quaternion Euler(Vector3 degrees)
         {
             return Axis(0, 1, 0, degrees.y) * Axis(1, 0, 0, degrees.x) * Axis(0, 0, 1, degrees.z);
         }
