@@ -106,11 +106,9 @@ public class HeliTouchController : MonoBehaviour
 
         //Joystick Normal Pose
 
-        if (vertical == 0.0f || horizontal == 0.0f)
+        if (vertical == 0.0f && horizontal == 0.0f)
         {
-            // This runs after the direction checks and overrides them. Any frame where either axis
-            // is exactly zero ends with all four flags false, so a stick pushed straight forward
-            // (horizontal 0) leaves forward false.
+            // The stick at rest, both axes at zero, clears all four flags.
             forward = false;
             backward = false;
             leanright = false;

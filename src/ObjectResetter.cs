@@ -131,8 +131,8 @@ public class ObjectResetter : MonoBehaviour {
             height.text = hightInt.ToString() + " m";
         }
         if (Application.loadedLevel != 4) {
-            // isjump is cleared by fadeout one second later, so this branch runs on every frame
-            // until then. jumppress keeps the jump button hidden for the rest of the run.
+            // fadeout clears isjump as it starts, so this branch runs once a jump. jumppress keeps
+            // the jump button hidden for the rest of the run.
             if (GameManager.Instance.isjump) {
                 Fader.Instance.FadeIn (1f);
                 jumppress = true;
@@ -184,8 +184,8 @@ public class ObjectResetter : MonoBehaviour {
     /// isjump is cleared first so Update starts no more fades.
     /// </summary>
     IEnumerator fadeout () {
-        yield return new WaitForSeconds (1f);
         GameManager.Instance.isjump = false;
+        yield return new WaitForSeconds (1f);
         Helecopter.SetActive(false);
         Diver.SetActive(true);
         Diver.GetComponent<Animator>().enabled = true;

@@ -196,9 +196,9 @@ public class SkyDiver : MonoBehaviour {
 	}
 
 	public void jump () {
-		// From level 4 up, the jump is handed to ObjectResetter through isjump. Lower levels
-		// enable the animator and physics here and move the diver 5 units back along world z.
-		if (GameManager.Instance.CurrentLevel >= 4) {
+		// The helicopter levels (1, 4, 5, 6) hand the jump to ObjectResetter through isjump. Levels
+		// 2 and 3 enable the animator and physics here and move the diver 5 units back along world z.
+		if (GameManager.Instance.CurrentLevel == 1 || GameManager.Instance.CurrentLevel >= 4) {
 			GameManager.Instance.isjump = true;
 		} else {
 			print ("nh howa");
