@@ -12,6 +12,8 @@ public class JobTests
     public JobTests()
     {
         GameManager.Instance = new GameManager();
+        Preferences.Instance.Player_2 = 0;
+        Preferences.Instance.Player_3 = 0;
         Input.SetAxis("Horizontal", 0);
         Input.SetAxis("Vertical", 0);
     }
@@ -34,8 +36,6 @@ public class JobTests
     public void BrowseShowsOnePlayerAndLocksTheUnbought()
     {
         Preferences.Instance.Coins = 3;
-        Preferences.Instance.Player_2 = 0;
-        Preferences.Instance.Player_3 = 0;
         var picker = Scenes.Picker();
         Engine.Run();
         Assert.Equal("3", picker.Coins.text);
@@ -60,8 +60,6 @@ public class JobTests
     public void BuyUnlocksWithEnoughCoinsAndWarnsWithout()
     {
         Preferences.Instance.Coins = 12;
-        Preferences.Instance.Player_2 = 0;
-        Preferences.Instance.Player_3 = 0;
         var picker = Scenes.Picker();
         picker.Next();
         Engine.Run();
