@@ -155,13 +155,13 @@ public class ObjectResetter : MonoBehaviour {
                     jumpButton.SetActive(false);
                 }
             }
-            // Oxygen drains per frame, not per second. At 60 fps, level 5 loses 300 a second and
-            // level 6 loses 540, so a full 10000 lasts about 33 s or 18.5 s.
+            // Oxygen drains per second, as 5 and 9 a frame did at 60 fps: level 5 loses 300 a second
+            // and level 6 loses 540, so a full 10000 lasts about 33 s or 18.5 s on any device.
             if (GameManager.Instance.CurrentLevel == 5 && Diver.activeSelf) {
-                s.value -= 5;
+                s.value -= 5 * 60 * Time.deltaTime;
             }
             if (GameManager.Instance.CurrentLevel == 6 && Diver.activeSelf) {
-                s.value -= 9;
+                s.value -= 9 * 60 * Time.deltaTime;
             }
             // The pickup flag works once: it is cleared here, adds 1000 and is capped at 10000.
             if (GameManager.Instance.oxigen == true) {

@@ -175,11 +175,11 @@ public class JobTests
         Jump(level);
         var before = level.s.value;
         Engine.Run();
-        Assert.Equal(before - 9, level.s.value);
+        Assert.Equal(before - 540 * Time.deltaTime, level.s.value, 2);
         level.s.value = 5000;
         GameManager.Instance.oxigen = true;
         Engine.Run();
-        Assert.Equal(5991, level.s.value);
+        Assert.Equal(5989.2f, level.s.value, 2);
         Assert.False(GameManager.Instance.oxigen);
         level.s.value = 9500;
         GameManager.Instance.oxigen = true;
