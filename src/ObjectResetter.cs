@@ -16,9 +16,9 @@ public class ObjectResetter : MonoBehaviour {
     public GameObject divercam;
     public GameObject helecam;
     public GameObject divercontrol2;
-    public UnityEngine.GameObject slider;
-    public UnityEngine.GameObject disbtn;
-    public UnityEngine.GameObject hightbtn;
+    public GameObject slider;
+    public GameObject disbtn;
+    public GameObject hightbtn;
     GameObject player;
     GameObject controls;
     GameObject currentcam;
@@ -45,7 +45,7 @@ public class ObjectResetter : MonoBehaviour {
             helecam.SetActive(false);
             divercam.SetActive(false);
             jumpButton.SetActive(false);
-            s = slider.GetComponent<UnityEngine.UI.Slider>();
+            s = slider.GetComponent<Slider>();
             slider.SetActive(false);
             disbtn.SetActive(false);
             hightbtn.SetActive(false);
@@ -110,7 +110,7 @@ public class ObjectResetter : MonoBehaviour {
             SpawnPlayer();
             // The baseline is read after SpawnPlayer, so the height shown is the climb above the
             // spawn point. Example: spawned at y 300 on level 4, the button appears at y 1000.
-            if (player == (Helecopter)) {
+            if (player == Helecopter) {
                 dis = player.transform.position.y;
             }
             controls.SetActive(true);
@@ -138,7 +138,7 @@ public class ObjectResetter : MonoBehaviour {
                 jumppress = true;
                 StartCoroutine(fadeout());
             }
-            if(player == (Helecopter)) {
+            if(player == Helecopter) {
                 hight = player.transform.position.y - dis;
                 // Convert the float to an int
                 int hightInt = (int)hight;

@@ -72,7 +72,7 @@ public class SkyDiver : MonoBehaviour {
 		roll = x * (Time.deltaTime * RotationSpeed);
 		pitch = y * (Time.deltaTime * RotationSpeed);
 
-		velocity = System.Math.Round(rb.velocity.magnitude, 0);
+		velocity = Math.Round(rb.velocity.magnitude, 0);
     }
 
 	void FixedUpdate() {
@@ -118,9 +118,6 @@ public class SkyDiver : MonoBehaviour {
 	}
 
 	void Movement (float horizontal, float vertical) {
-		Vector3 fwd = Vector3.forward;
-		fwd = rb.rotation * fwd;
-
 		if (boost == false) {
 			anim.SetBool ("Boost", false);
 
@@ -152,7 +149,6 @@ public class SkyDiver : MonoBehaviour {
 	}
 
 	void Rotation (float horizontal, float vertical) {
-		Vector3 fwd = Vector3.forward;
 		Quaternion rotateTo = Quaternion.identity;
 		rotateTo.eulerAngles = new Vector3 (-vertical, 0, horizontal);
 		rb.rotation *= rotateTo;

@@ -162,7 +162,6 @@ namespace UnityEngine
     {
         public float x, y, z;
         public static readonly Vector3 zero = new Vector3(0, 0, 0);
-        public static readonly Vector3 forward = new Vector3(0, 0, 1);
 
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 
