@@ -6,10 +6,10 @@ using Xunit;
 // The engine's state is static, so the tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>One test a job of ../shared/JOBS.md, through the example's scenes and the frame loop.</summary>
-public class JobTests
+/// <summary>One test for each thing the game does, through the example's scenes and the frame loop.</summary>
+public class GameTests
 {
-    public JobTests()
+    public GameTests()
     {
         GameManager.Instance = new GameManager();
         Preferences.Instance.Player_2 = 0;
